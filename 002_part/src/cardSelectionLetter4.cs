@@ -1,0 +1,190 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class cardSelectionLetter4 : MonoBehaviour
+{
+	public RaycastHit hit;
+
+	public GameObject particlePoof;
+
+	public AudioSource matchSound;
+
+	public AudioSource cardFlipUp;
+
+	public AudioSource cardFlipDown;
+
+	public GameObject winGUI;
+
+	public GUITexture loseGUI;
+
+	public GameObject matchOne;
+
+	public GameObject matchTwo;
+
+	private GameObject thisShadowPlaneOne;
+
+	private GameObject thisShadowPlaneTwo;
+
+	public object findShadowPlane;
+
+	public int cardsLeft;
+
+
+	public cardSelectionLetter4()
+	{
+		// Each match subtracts 2, so 20 means ten pairs, and zero means the round is won.
+		cardsLeft = 20;
+	}
+
+
+	public virtual void Start()
+	{
+		if (Screen.width > 320)
+		{
+		}
+	}
+
+
+	public virtual IEnumerator revealCardOne()
+	{
+		matchOne = hit.transform.gameObject;
+		findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			if (!(current is Transform))
+				current = RuntimeServices.Coerce(current, typeof(Transform));
+			Transform shadowPlane = (Transform)current;
+			if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
+			{
+				thisShadowPlaneOne = shadowPlane.gameObject;
+				UnityRuntimeServices.Update(enumerator, shadowPlane);
+			}
+		}
+		matchOne.animation.Play("reveal");
+		cardFlipUp.Play();
+		yield return new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(matchOne.animation["reveal"].length);
+	}
+
+
+	public virtual IEnumerator revealCardTwo()
+	{
+		matchTwo = hit.transform.gameObject;
+		findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			if (!(current is Transform))
+				current = RuntimeServices.Coerce(current, typeof(Transform));
+			Transform shadowPlane = (Transform)current;
+			if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
+			{
+			}
+		}
+		matchTwo.animation.Play("reveal");
+		cardFlipUp.Play();
+		yield return new WaitForSeconds(0.2f);
+		// Tapping the same card again stops here. matchOne stays set, so the next tap still counts
+		// as the second card.
+		if (matchOne == matchTwo)
+			yield break;
+		matchTwo.animation.Play("reveal");
+		yield return new WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
+		// Pairs match by GameObject name, so both cards of a pair need identical names.
+		if (matchOne.name == matchTwo.name)
+		{
+			yield return new WaitForSeconds(0.2f);
+			UnityEngine.Object.Destroy(matchOne);
+			UnityEngine.Object.Destroy(matchTwo);
+			cardsLeft += -2;
+			GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
+			GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
+			matchSound.Play();
+			UnityEngine.Object.Destroy(poofOne, 0.2f);
+			UnityEngine.Object.Destroy(poofTwo, 0.2f);
+		}
+		else
+		{
+			yield return new WaitForSeconds(0.1f);
+			matchOne.animation.Play("hide");
+			matchTwo.animation.Play("hide");
+			cardFlipDown.Play();
+			// Only half the hide clip is awaited, so a new pair may start while these cards are
+			// still turning.
+			yield return new WaitForSeconds(matchTwo.animation["hide"].length / 2);
+		}
+		matchOne = null;
+		matchTwo = null;
+	}
+
+
+	public virtual IEnumerator gameWon()
+	{
+		winGUI.gameObject.active = true;
+		// The lower pitch sets the win sound apart from a match. The next scene loads 2.1 s later.
+		matchSound.pitch = 0.5f;
+		matchSound.Play();
+		yield return StartCoroutine_Auto(nextLevelFood8());
+	}
+
+
+	public virtual IEnumerator nextLevelFood8()
+	{
+		yield return new WaitForSeconds(2.1f);
+		Application.LoadLevel("nextSceneLetter8");
+	}
+
+
+	public virtual IEnumerator gameLost()
+	{
+		loseGUI.gameObject.active = true;
+		yield return new WaitForSeconds(3);
+		UnityEngine.Object.Destroy(this);
+	}
+
+
+	public virtual void Update()
+	{
+		if (Input.GetKey(KeyCode.Escape))
+			Application.LoadLevel(0);
+	}
+
+
+	public virtual IEnumerator Main()
+	{
+		for (;;)
+		{
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, 100))
+			{
+				// StartCoroutine runs revealCardOne up to its first yield at once, so matchOne is
+				// already set when the next tap is read.
+				if (null == (matchOne))
+				{
+					StartCoroutine_Auto(revealCardOne());
+				}
+				else
+				{
+					// This is awaited, so taps made while the pair is compared or hidden are
+					// ignored.
+					yield return StartCoroutine_Auto(revealCardTwo());
+					if (cardsLeft == 0)
+					{
+						yield return StartCoroutine_Auto(gameWon());
+					}
+				}
+			}
+			// One frame per pass, so a single click is handled once.
+			yield return null;
+		}
+	}
+}
