@@ -53,7 +53,7 @@ public class cardSelectionChallenge16 : MonoBehaviour
 	public virtual IEnumerator revealCardOne()
 	{
 		matchOne = ((Component)hit.transform).gameObject;
-		findShadowPlane = ((Component)((Component)matchOne.transform).parent).gameObject.GetComponentsInChildren(typeof(Transform));
+		findShadowPlane = ((Component)matchOne.transform.parent).gameObject.GetComponentsInChildren(typeof(Transform));
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
 		while (enumerator.MoveNext())
 		{
@@ -76,7 +76,7 @@ public class cardSelectionChallenge16 : MonoBehaviour
 	public virtual IEnumerator revealCardTwo()
 	{
 		matchTwo = ((Component)hit.transform).gameObject;
-		findShadowPlane = ((Component)((Component)matchTwo.transform).parent).gameObject.GetComponentsInChildren(typeof(Transform));
+		findShadowPlane = ((Component)matchTwo.transform.parent).gameObject.GetComponentsInChildren(typeof(Transform));
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
 		while (enumerator.MoveNext())
 		{
