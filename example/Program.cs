@@ -15,10 +15,16 @@ using UnityEngine;
 
 static class Program
 {
+    static bool loaded;
+
     static void Main(string[] args)
     {
         Scenes.Use();
-        Engine.Output = Console.WriteLine;
+        Engine.Output = line =>
+        {
+            Console.WriteLine(line);
+            loaded |= line.StartsWith("scene loaded");
+        };
         Engine.PrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
             "memory-cards", "PlayerPrefs.txt");
         Load(args.Length > 0 ? args[0] : "0");
@@ -29,7 +35,7 @@ static class Program
             var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) continue;
             if (words[0] == "quit") return;
-            var scene = Engine.LoadedLevelName;
+            loaded = false;
             if (words[0] == "click" && words.Length == 3)
             {
                 Engine.Tap(Number(words[1]), Number(words[2]));
@@ -48,7 +54,7 @@ static class Program
                 continue;
             }
             // A scene that a script loaded gets its first frame, so its scripts start and draw.
-            if (Engine.LoadedLevelName != scene && words[0] != "load") Engine.Frame();
+            if (loaded && words[0] != "load") Engine.Frame();
             PrintScreen();
         }
     }

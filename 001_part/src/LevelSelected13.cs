@@ -10,7 +10,7 @@ public class LevelSelected13 : MonoBehaviour {
 	
 	}
 	private void tryAgainClick(){
-		Application.LoadLevel("challenge13_8_8");
+		Application.LoadLevel("challenge13_8_7");
 	}
 	private void nextUnLockLe(){
 		// Progress reaches 14 only when this level was the highest unlocked. Replays leave it
