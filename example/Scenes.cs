@@ -102,6 +102,7 @@ public static class Scenes
         panel.win = win;
         panel.lose = lose;
         panel.target = controller;
+        panel.next = levelSelected != "LevelSelected16";
     }
 
     static System.Type Script(string name) { return typeof(MainGUI).Assembly.GetType(name, true); }
@@ -133,15 +134,17 @@ public static class Scenes
 }
 
 // The level's result panel, the scene's own buttons: they send their message to GameController.
+// The last level has no next.
 public class ResultPanel : MonoBehaviour
 {
     public GameObject win, lose, target;
+    public bool next;
 
     void OnGUI()
     {
         if (win.active)
         {
-            if (GUI.Button(new Rect(90, 700, 140, 60), "next")) target.SendMessage("nextUnLockLe");
+            if (next && GUI.Button(new Rect(90, 700, 140, 60), "next")) target.SendMessage("nextUnLockLe");
             if (GUI.Button(new Rect(250, 700, 140, 60), "try again")) target.SendMessage("tryAgainClick");
         }
         else if (lose.active && GUI.Button(new Rect(170, 700, 140, 60), "try again"))

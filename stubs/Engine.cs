@@ -287,6 +287,11 @@ namespace StandIn
             invokes.Add(new Invoke { Owner = owner, Method = method, Next = Time + time, Rate = rate });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.Owner == owner && i.Method == method);
+        }
+
         internal static void Destroy(UnityEngine.Object obj, float t)
         {
             if (!ReferenceEquals(obj, null)) doomed.Add(new KeyValuePair<UnityEngine.Object, double>(obj, Time + t));

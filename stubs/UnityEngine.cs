@@ -138,6 +138,8 @@ namespace UnityEngine
         {
             Engine.InvokeRepeating(this, methodName, time, repeatRate);
         }
+
+        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
     }
 
     public sealed class Coroutine

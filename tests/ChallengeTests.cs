@@ -7,15 +7,15 @@ using Xunit;
 // Job 3, the timed challenge levels, and job 4, their result panel (LevelSelected scripts).
 public class ChallengeTests : Play
 {
-    public static IEnumerable<object[]> Levels()
+    public static IEnumerable<object[]> Levels(int count)
     {
-        return Enumerable.Range(1, 16).Select(n => new object[] { n });
+        return Enumerable.Range(1, count).Select(n => new object[] { n });
     }
 
     static string Level(int n) { return Scenes.BuildList[29 + n]; }
 
     [Theory]
-    [MemberData(nameof(Levels))]
+    [MemberData(nameof(Levels), 16)]
     public void PlayingEveryPairShowsTheWinPanel(int n)
     {
         Load(Level(n));
@@ -125,10 +125,9 @@ public class ChallengeTests : Play
     }
 
     [Theory]
-    [MemberData(nameof(Levels))]
+    [MemberData(nameof(Levels), 15)]
     public void NextRaisesProgressOnlyFromTheHighestLevel(int n)
     {
-        if (n == 16) return;
         Save(16, n, n);
         Load(Level(n));
         Find("GameController").SendMessage("nextUnLockLe");
@@ -142,7 +141,7 @@ public class ChallengeTests : Play
     }
 
     [Theory]
-    [MemberData(nameof(Levels))]
+    [MemberData(nameof(Levels), 16)]
     public void TryAgainReloadsTheLevel(int n)
     {
         Load(Level(n));

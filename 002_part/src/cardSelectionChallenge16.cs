@@ -132,6 +132,7 @@ public class cardSelectionChallenge16 : MonoBehaviour
 		matchSound.Play();
 		yield return new WaitForSeconds(0f);
 		((Component)timeGUI).active = false;
+		CancelInvoke("timmer");
 		yield return StartCoroutine_Auto(nextLevel());
 	}
 
