@@ -398,8 +398,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; }
-        public static int height { get; internal set; }
+        public static int width { get; internal set; } = 480;
+        public static int height { get; internal set; } = 800;
     }
 
     public static class Random
