@@ -57,7 +57,7 @@ namespace StandIn
         public static Action<string> BuildScene = name => { };
         // Each line a player would see or hear, as it happens.
         public static Action<string> Output = line => { };
-        public static double FrameLength = 0.02;
+        public const double FrameLength = 0.02;
         public static double Time { get; private set; }
         public static string LoadedLevelName { get; private set; }
         public static int LoadedLevel { get { return Array.IndexOf(Levels, LoadedLevelName); } }

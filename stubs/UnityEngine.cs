@@ -287,7 +287,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -305,7 +304,7 @@ namespace UnityEngine
                     if (Crosses(ray, c - box.size * 0.5f, c + box.size * 0.5f, out t) && t <= maxDistance && t < best)
                     {
                         best = t;
-                        hitInfo = new RaycastHit { transform = go.transform, distance = t };
+                        hitInfo = new RaycastHit { transform = go.transform };
                     }
                 }
             return best <= maxDistance;
