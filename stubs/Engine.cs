@@ -64,8 +64,6 @@ namespace StandIn
         public static IEnumerable<GameObject> Objects { get { return objects; } }
         public static IReadOnlyList<Button> Buttons { get { return buttons; } }
 
-        static Engine() { Reset(); }
-
         // Everything back to a new start: no scene, no time, no saved values (kept in memory).
         public static void Reset()
         {
