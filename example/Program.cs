@@ -25,8 +25,8 @@ static class Program
             Console.WriteLine(line);
             loaded |= line.StartsWith("scene loaded");
         };
-        Engine.PrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
-            "memory-cards", "PlayerPrefs.txt");
+        Engine.PrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+            Environment.SpecialFolderOption.Create), "memory-cards", "PlayerPrefs.txt");
         Load(args.Length > 0 ? args[0] : "0");
         PrintScreen();
         string line;
