@@ -1,4 +1,9 @@
-using UnityEngine; using System; using System.Collections; using System.Collections.Generic; using System.Reflection; using System.Linq; using System.Text; using System.Text.RegularExpressions; using System.Threading; using System.Diagnostics; using Boo.Lang.Runtime; using UnityScript.Lang; [System.Serializable]
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
 public class cardSelectionChallenge03 : MonoBehaviour
 {
     public RaycastHit hit ;
@@ -44,7 +49,7 @@ public class cardSelectionChallenge03 : MonoBehaviour
     public virtual void Start()
     {
         // Ticks once per second after a one-second delay, independently of frame rate.
-        InvokeRepeating("timmer", (float)1, (float)1);
+        InvokeRepeating("timmer", 1, 1);
     }
 
     public virtual IEnumerator revealCardOne()
@@ -53,48 +58,48 @@ public class cardSelectionChallenge03 : MonoBehaviour
         // Searches every Transform under the card's parent, including the parent itself, for the
         // shadow plane.
         findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        IEnumerator enumerator2865 = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (enumerator2865.MoveNext())
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object u847 = enumerator2865.Current;
-            if (!(u847 is Transform))
+            object current = enumerator.Current;
+            if (!(current is Transform))
             {
-                u847 = RuntimeServices.Coerce(u847, typeof(Transform));
+                current = RuntimeServices.Coerce(current, typeof(Transform));
             }
-            Transform shadowPlane = (Transform)u847;
+            Transform shadowPlane = (Transform)current;
             // Matches the name Unity gives an instantiated copy, so only a spawned shadow plane is
             // picked up.
             if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
                 thisShadowPlaneOne = shadowPlane.gameObject;
-                UnityRuntimeServices.Update(enumerator2865, shadowPlane);
+                UnityRuntimeServices.Update(enumerator, shadowPlane);
             }
         }
         matchOne.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return new WaitForSeconds((float)0.1f);
-        yield return new WaitForSeconds((float)matchOne.animation["reveal"].length);
+        yield return new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(matchOne.animation["reveal"].length);
     }
     public virtual IEnumerator revealCardTwo()
     {
         matchTwo = hit.transform.gameObject;
         findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        IEnumerator enumerator2868 = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (enumerator2868.MoveNext())
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object u848 = enumerator2868.Current;
-            if (!(u848 is Transform))
+            object current = enumerator.Current;
+            if (!(current is Transform))
             {
-                u848 = RuntimeServices.Coerce(u848, typeof(Transform));
+                current = RuntimeServices.Coerce(current, typeof(Transform));
             }
-            Transform shadowPlane = (Transform)u848;
+            Transform shadowPlane = (Transform)current;
             if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
             }
         }
         matchTwo.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return new WaitForSeconds((float)0.1f);
+        yield return new WaitForSeconds(0.1f);
         // Clicking the first card again returns here, before any comparison, so neither card is
         // hidden or removed and both fields stay set.
         if (matchOne == matchTwo)
@@ -102,12 +107,12 @@ public class cardSelectionChallenge03 : MonoBehaviour
             yield break;
         }
         matchTwo.animation.Play("reveal");
-        yield return new WaitForSeconds((float)0.1f);
-        yield return new WaitForSeconds((float)hit.transform.gameObject.animation.clip.length);
+        yield return new WaitForSeconds(0.1f);
+        yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
         // Pairs are recognised only by equal GameObject names.
         if (matchOne.name == matchTwo.name)
         {
-            yield return new WaitForSeconds((float)0.1f);
+            yield return new WaitForSeconds(0.1f);
             // Destroy takes effect at the end of the frame, so the positions read just below are
             // still valid.
             GameObject.Destroy(matchOne);
@@ -118,18 +123,18 @@ public class cardSelectionChallenge03 : MonoBehaviour
             GameObject poofOne = (GameObject)GameObject.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
             GameObject poofTwo = (GameObject)GameObject.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
             matchSound.Play();
-            GameObject.Destroy(poofOne, (float)0.2f);
-            GameObject.Destroy(poofTwo, (float)0.2f);
+            GameObject.Destroy(poofOne, 0.2f);
+            GameObject.Destroy(poofTwo, 0.2f);
         }
         else
         {
-            yield return new WaitForSeconds((float)0.1f);
+            yield return new WaitForSeconds(0.1f);
             matchOne.animation.Play("hide");
             matchTwo.animation.Play("hide");
             cardFlipDown.Play();
             // Waits half the hide clip, so the next pair can start while these cards are still
             // turning over.
-            yield return new WaitForSeconds((float)(matchTwo.animation["hide"].length / 2));
+            yield return new WaitForSeconds(matchTwo.animation["hide"].length / 2);
         }
         // Clearing both fields lets the next click in Main count as a first card again.
         matchOne = null;
@@ -138,9 +143,9 @@ public class cardSelectionChallenge03 : MonoBehaviour
     public virtual IEnumerator gameWon()
     {
         winGUI.gameObject.active = true;
-        matchSound.pitch = (float)0.5f;
+        matchSound.pitch = 0.5f;
         matchSound.Play();
-        yield return new WaitForSeconds((float)0);
+        yield return new WaitForSeconds(0);
         // Removing this component stops Update and the repeating timer, so the countdown cannot
         // also trigger a loss.
         GameObject.Destroy(this);
@@ -148,14 +153,14 @@ public class cardSelectionChallenge03 : MonoBehaviour
     }
     public virtual IEnumerator nextLevel()
     {
-        yield return new WaitForSeconds((float)2.1f);
+        yield return new WaitForSeconds(2.1f);
         Application.LoadLevel("challengeTestScene");
     }
     public virtual IEnumerator gameLost()
     {
         timeLeft = 0;
         loseGUI.gameObject.active = true;
-        yield return new WaitForSeconds((float)0);
+        yield return new WaitForSeconds(0);
         GameObject.Destroy(this);
     }
     public virtual void Update()
@@ -194,7 +199,7 @@ public class cardSelectionChallenge03 : MonoBehaviour
             if (Input.GetMouseButtonDown(0))
             {
                 // Only colliders within 100 units of the camera can be clicked.
-                if (Physics.Raycast(ray, out hit, (float)100))
+                if (Physics.Raycast(ray, out hit, 100))
                 {
                     // Unity's implicit bool is false for null or destroyed objects. The first
                     // reveal is not awaited, so a second click can arrive while it still plays.

@@ -52,19 +52,19 @@ public class cardSelectionChallenge16 : MonoBehaviour
 
 	public virtual IEnumerator revealCardOne()
 	{
-		matchOne = ((Component)hit.transform).gameObject;
-		findShadowPlane = ((Component)matchOne.transform.parent).gameObject.GetComponentsInChildren(typeof(Transform));
+		matchOne = hit.transform.gameObject;
+		findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is Transform))
-				obj = RuntimeServices.Coerce(obj, typeof(Transform));
-			Transform transform = (Transform)obj;
-			if (((UnityEngine.Object)((Component)transform).gameObject).name == "shadowPlane(Clone)")
+			object current = enumerator.Current;
+			if (!(current is Transform))
+				current = RuntimeServices.Coerce(current, typeof(Transform));
+			Transform shadowPlane = (Transform)current;
+			if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
 			{
-				thisShadowPlaneOne = ((Component)transform).gameObject;
-				UnityRuntimeServices.Update(enumerator, transform);
+				thisShadowPlaneOne = shadowPlane.gameObject;
+				UnityRuntimeServices.Update(enumerator, shadowPlane);
 			}
 		}
 		matchOne.animation.Play("reveal");
@@ -75,16 +75,16 @@ public class cardSelectionChallenge16 : MonoBehaviour
 
 	public virtual IEnumerator revealCardTwo()
 	{
-		matchTwo = ((Component)hit.transform).gameObject;
-		findShadowPlane = ((Component)matchTwo.transform.parent).gameObject.GetComponentsInChildren(typeof(Transform));
+		matchTwo = hit.transform.gameObject;
+		findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is Transform))
-				obj = RuntimeServices.Coerce(obj, typeof(Transform));
-			Transform transform = (Transform)obj;
-			if (((UnityEngine.Object)((Component)transform).gameObject).name == "shadowPlane(Clone)")
+			object current = enumerator.Current;
+			if (!(current is Transform))
+				current = RuntimeServices.Coerce(current, typeof(Transform));
+			Transform shadowPlane = (Transform)current;
+			if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
 			{
 			}
 		}
@@ -96,9 +96,9 @@ public class cardSelectionChallenge16 : MonoBehaviour
 		if (matchOne == matchTwo) yield break;
 		matchTwo.animation.Play("reveal");
 		yield return new WaitForSeconds(0.1f);
-		yield return new WaitForSeconds(((Component)hit.transform).gameObject.animation.clip.length);
+		yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
 		// Two cards form a pair only when their object names are equal.
-		if (((UnityEngine.Object)matchOne).name == ((UnityEngine.Object)matchTwo).name)
+		if (matchOne.name == matchTwo.name)
 		{
 			yield return new WaitForSeconds(0.1f);
 			UnityEngine.Object.Destroy(matchOne);
@@ -131,7 +131,7 @@ public class cardSelectionChallenge16 : MonoBehaviour
 		matchSound.pitch = 0.5f;
 		matchSound.Play();
 		yield return new WaitForSeconds(0f);
-		((Component)timeGUI).active = false;
+		timeGUI.active = false;
 		CancelInvoke("timmer");
 		yield return StartCoroutine_Auto(nextLevel());
 	}
@@ -172,7 +172,7 @@ public class cardSelectionChallenge16 : MonoBehaviour
 			timeLeft--;
 			// For example, the first tick shows "00:179", since seconds are not split into
 			// minutes.
-			timeGUI.text = RuntimeServices.op_Addition("00:", (object)timeLeft);
+			timeGUI.text = RuntimeServices.op_Addition("00:", timeLeft);
 		}
 		else
 		{
@@ -188,7 +188,7 @@ public class cardSelectionChallenge16 : MonoBehaviour
 			if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, 100f))
 			{
 				// A null or destroyed card reads as false here, so this click starts a new pair.
-				if (!((bool)matchOne))
+				if (!matchOne)
 				{
 					// This is not awaited, so the next click can pick the second card while the
 					// first still animates.

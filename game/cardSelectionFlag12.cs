@@ -41,77 +41,77 @@ public class cardSelectionFlag12 : MonoBehaviour
         // is handled.
         matchOne = hit.transform.gameObject;
         findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (iterator.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object iterator_ = iterator.Current;
-            if (!(iterator_ is Transform))
-                iterator_ = RuntimeServices.Coerce(iterator_, typeof(Transform));
-            Transform shadowPlane = (Transform)iterator_;
+            object current = enumerator.Current;
+            if (!(current is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform shadowPlane = (Transform)current;
             // Unity names instantiated copies with a "(Clone)" suffix. The last such child found
             // is the one kept.
-            if (((UnityEngine.Object)shadowPlane.gameObject).name == "shadowPlane(Clone)")
+            if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
                 thisShadowPlaneOne = shadowPlane.gameObject;
-                UnityRuntimeServices.Update(iterator, (object)shadowPlane);
+                UnityRuntimeServices.Update(enumerator, shadowPlane);
             }
         }
         matchOne.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return (object)new WaitForSeconds(0.2f);
-        yield return (object)new WaitForSeconds(matchOne.animation["reveal"].length);
+        yield return new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(matchOne.animation["reveal"].length);
     }
 
     public virtual System.Collections.IEnumerator revealCardTwo()
     {
         matchTwo = hit.transform.gameObject;
         findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (iterator.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object iterator_ = iterator.Current;
-            if (!(iterator_ is Transform))
-                iterator_ = RuntimeServices.Coerce(iterator_, typeof(Transform));
-            Transform shadowPlane = (Transform)iterator_;
-            if (((UnityEngine.Object)shadowPlane.gameObject).name == "shadowPlane(Clone)")
+            object current = enumerator.Current;
+            if (!(current is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform shadowPlane = (Transform)current;
+            if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
             }
         }
         matchTwo.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return (object)new WaitForSeconds(0.2f);
-        if ((UnityEngine.Object)matchOne == (UnityEngine.Object)matchTwo)
+        yield return new WaitForSeconds(0.2f);
+        if (matchOne == matchTwo)
         {
             yield break;
         }
         matchTwo.animation.Play("reveal");
-        yield return (object)new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // hit still points at the second card here, because Main waits on this coroutine and does
         // no raycast in the meantime.
-        yield return (object)new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
+        yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
         // Cards pair up by equal GameObject name, so both cards of a pair must share a name that
         // no other card uses.
-        if (((UnityEngine.Object)matchOne).name == ((UnityEngine.Object)matchTwo).name)
+        if (matchOne.name == matchTwo.name)
         {
-            yield return (object)new WaitForSeconds(0.2f);
-            UnityEngine.Object.Destroy((UnityEngine.Object)matchOne);
-            UnityEngine.Object.Destroy((UnityEngine.Object)matchTwo);
+            yield return new WaitForSeconds(0.2f);
+            UnityEngine.Object.Destroy(matchOne);
+            UnityEngine.Object.Destroy(matchTwo);
             cardsLeft -= 2;
             // Destroy is deferred to the end of the frame, so the destroyed cards' positions can
             // still be read here.
-            GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)particlePoof, matchOne.transform.position, Quaternion.identity);
-            GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)particlePoof, matchTwo.transform.position, Quaternion.identity);
+            GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
+            GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
             matchSound.Play();
-            UnityEngine.Object.Destroy((UnityEngine.Object)poofOne, 0.2f);
-            UnityEngine.Object.Destroy((UnityEngine.Object)poofTwo, 0.2f);
+            UnityEngine.Object.Destroy(poofOne, 0.2f);
+            UnityEngine.Object.Destroy(poofTwo, 0.2f);
         }
         else
         {
-            yield return (object)new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
             matchOne.animation.Play("hide");
             matchTwo.animation.Play("hide");
             cardFlipDown.Play();
-            yield return (object)new WaitForSeconds((matchTwo.animation["hide"].length / 2));
+            yield return new WaitForSeconds(matchTwo.animation["hide"].length / 2);
         }
         // Clearing both fields makes the next click count as a first card again.
         matchOne = null;
@@ -123,12 +123,12 @@ public class cardSelectionFlag12 : MonoBehaviour
         winGUI.gameObject.active = true;
         matchSound.pitch = 0.5f;
         matchSound.Play();
-        yield return (object)StartCoroutine(nextLevel());
+        yield return StartCoroutine(nextLevel());
     }
 
     public virtual System.Collections.IEnumerator nextLevel()
     {
-        yield return (object)new WaitForSeconds(2.1f);
+        yield return new WaitForSeconds(2.1f);
         // This scene loads about 2.1 s after the win screen appears.
         UnityEngine.Application.LoadLevel("nextSceneFlag20");
     }
@@ -136,8 +136,8 @@ public class cardSelectionFlag12 : MonoBehaviour
     public virtual System.Collections.IEnumerator gameLost()
     {
         loseGUI.gameObject.active = true;
-        yield return (object)new WaitForSeconds((float)3);
-        UnityEngine.Object.Destroy((UnityEngine.Object)this);
+        yield return new WaitForSeconds(3);
+        UnityEngine.Object.Destroy(this);
     }
 
     public virtual void Update()
@@ -155,14 +155,14 @@ public class cardSelectionFlag12 : MonoBehaviour
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // Any collider within 100 units under the cursor is taken as a card. No tag or layer
             // is checked.
-            if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, (float)100))
-                if (!((bool)matchOne))
+            if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, 100))
+                if (!matchOne)
                     StartCoroutine(revealCardOne());
                 else
                 {
-                    yield return (object)StartCoroutine(revealCardTwo());
+                    yield return StartCoroutine(revealCardTwo());
                     if (cardsLeft == 0)
-                        yield return (object)StartCoroutine(gameWon());
+                        yield return StartCoroutine(gameWon());
                 }
             yield return null;
         }

@@ -32,7 +32,7 @@ public class cardSelectionFlag20 : MonoBehaviour
 
     public virtual void Start()
     {
-        if ((UnityEngine.Screen.width > 320))
+        if (Screen.width > 320)
         {
         }
     }
@@ -41,78 +41,78 @@ public class cardSelectionFlag20 : MonoBehaviour
     {
         matchOne = hit.transform.gameObject;
         findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (iterator.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object iterator_ = iterator.Current;
-            if (!(iterator_ is Transform))
-                iterator_ = RuntimeServices.Coerce(iterator_, typeof(Transform));
-            Transform shadowPlane = (Transform)iterator_;
-            if (((UnityEngine.Object)shadowPlane.gameObject).name == "shadowPlane(Clone)")
+            object current = enumerator.Current;
+            if (!(current is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform shadowPlane = (Transform)current;
+            if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
                 thisShadowPlaneOne = shadowPlane.gameObject;
-                UnityRuntimeServices.Update(iterator, (object)shadowPlane);
+                UnityRuntimeServices.Update(enumerator, shadowPlane);
             }
         }
         matchOne.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return (object)new WaitForSeconds(0.2f);
-        yield return (object)new WaitForSeconds(matchOne.animation["reveal"].length);
+        yield return new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(matchOne.animation["reveal"].length);
     }
 
     public virtual System.Collections.IEnumerator revealCardTwo()
     {
         matchTwo = hit.transform.gameObject;
         findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (iterator.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object iterator_ = iterator.Current;
-            if (!(iterator_ is Transform))
-                iterator_ = RuntimeServices.Coerce(iterator_, typeof(Transform));
-            Transform shadowPlane = (Transform)iterator_;
-            if (((UnityEngine.Object)shadowPlane.gameObject).name == "shadowPlane(Clone)")
+            object current = enumerator.Current;
+            if (!(current is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform shadowPlane = (Transform)current;
+            if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
             }
         }
         matchTwo.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return (object)new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // Clicking the face-up first card again ends here with both fields still set. The next
         // click is then treated as a second card once more.
-        if ((UnityEngine.Object)matchOne == (UnityEngine.Object)matchTwo)
+        if (matchOne == matchTwo)
         {
             yield break;
         }
         matchTwo.animation.Play("reveal");
-        yield return (object)new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // Main is blocked on this coroutine, so hit has not been overwritten and still refers to
         // the second card.
-        yield return (object)new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
+        yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
         // Pairing is by GameObject name alone. Two cards with equal names always count as a match.
-        if (((UnityEngine.Object)matchOne).name == ((UnityEngine.Object)matchTwo).name)
+        if (matchOne.name == matchTwo.name)
         {
-            yield return (object)new WaitForSeconds(0.2f);
-            UnityEngine.Object.Destroy((UnityEngine.Object)matchOne);
-            UnityEngine.Object.Destroy((UnityEngine.Object)matchTwo);
+            yield return new WaitForSeconds(0.2f);
+            UnityEngine.Object.Destroy(matchOne);
+            UnityEngine.Object.Destroy(matchTwo);
             cardsLeft -= 2;
             // Destroy takes effect at the end of the frame, so matchOne and matchTwo are still
             // readable for their positions.
-            GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)particlePoof, matchOne.transform.position, Quaternion.identity);
-            GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)particlePoof, matchTwo.transform.position, Quaternion.identity);
+            GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
+            GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
             matchSound.Play();
-            UnityEngine.Object.Destroy((UnityEngine.Object)poofOne, 0.2f);
-            UnityEngine.Object.Destroy((UnityEngine.Object)poofTwo, 0.2f);
+            UnityEngine.Object.Destroy(poofOne, 0.2f);
+            UnityEngine.Object.Destroy(poofTwo, 0.2f);
         }
         else
         {
-            yield return (object)new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
             matchOne.animation.Play("hide");
             matchTwo.animation.Play("hide");
             cardFlipDown.Play();
             // Waiting only half the hide clip lets the next pair be picked while the cards are
             // still turning down.
-            yield return (object)new WaitForSeconds((matchTwo.animation["hide"].length / 2));
+            yield return new WaitForSeconds(matchTwo.animation["hide"].length / 2);
         }
         matchOne = null;
         matchTwo = null;
@@ -126,23 +126,23 @@ public class cardSelectionFlag20 : MonoBehaviour
         matchSound.Play();
         // Together with the 4 s in nextLevel, mainScene loads about 7 s after the win screen
         // shows.
-        yield return (object)new WaitForSeconds((float)3);
-        yield return (object)StartCoroutine(nextLevel());
+        yield return new WaitForSeconds(3);
+        yield return StartCoroutine(nextLevel());
     }
 
     public virtual System.Collections.IEnumerator nextLevel()
     {
-        yield return (object)new WaitForSeconds((float)4);
+        yield return new WaitForSeconds(4);
         UnityEngine.Application.LoadLevel("mainScene");
     }
 
     public virtual System.Collections.IEnumerator gameLost()
     {
         loseGUI.gameObject.active = true;
-        yield return (object)new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3);
         // Destroying this component also stops its running coroutines, Main included, so clicks
         // are no longer handled.
-        UnityEngine.Object.Destroy((UnityEngine.Object)this);
+        UnityEngine.Object.Destroy(this);
     }
 
     public virtual void Update()
@@ -158,14 +158,14 @@ public class cardSelectionFlag20 : MonoBehaviour
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // matchOne is set as soon as revealCardOne starts, so a click in a later frame already
             // takes the second-card branch.
-            if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, (float)100))
-                if (!((bool)matchOne))
+            if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, 100))
+                if (!matchOne)
                     StartCoroutine(revealCardOne());
                 else
                 {
-                    yield return (object)StartCoroutine(revealCardTwo());
+                    yield return StartCoroutine(revealCardTwo());
                     if (cardsLeft == 0)
-                        yield return (object)StartCoroutine(gameWon());
+                        yield return StartCoroutine(gameWon());
                 }
             yield return null;
         }

@@ -32,7 +32,7 @@ public class cardSelectionFlag4 : MonoBehaviour
 
     public virtual void Start()
     {
-        if ((UnityEngine.Screen.width > 320))
+        if (Screen.width > 320)
         {
         }
     }
@@ -43,81 +43,81 @@ public class cardSelectionFlag4 : MonoBehaviour
         // is routed to revealCardTwo.
         matchOne = hit.transform.gameObject;
         findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (iterator.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object iterator_ = iterator.Current;
-            if (!(iterator_ is Transform))
-                iterator_ = RuntimeServices.Coerce(iterator_, typeof(Transform));
-            Transform shadowPlane = (Transform)iterator_;
+            object current = enumerator.Current;
+            if (!(current is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform shadowPlane = (Transform)current;
             // Copies spawned at runtime get the "(Clone)" suffix. Only such children of the card's
             // parent are considered.
-            if (((UnityEngine.Object)shadowPlane.gameObject).name == "shadowPlane(Clone)")
+            if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
                 thisShadowPlaneOne = shadowPlane.gameObject;
-                UnityRuntimeServices.Update(iterator, (object)shadowPlane);
+                UnityRuntimeServices.Update(enumerator, shadowPlane);
             }
         }
         matchOne.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return (object)new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // Main does not wait on this coroutine, so these waits do not hold back the next click.
-        yield return (object)new WaitForSeconds(matchOne.animation["reveal"].length);
+        yield return new WaitForSeconds(matchOne.animation["reveal"].length);
     }
 
     public virtual System.Collections.IEnumerator revealCardTwo()
     {
         matchTwo = hit.transform.gameObject;
         findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
-        while (iterator.MoveNext())
+        System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(findShadowPlane);
+        while (enumerator.MoveNext())
         {
-            object iterator_ = iterator.Current;
-            if (!(iterator_ is Transform))
-                iterator_ = RuntimeServices.Coerce(iterator_, typeof(Transform));
-            Transform shadowPlane = (Transform)iterator_;
-            if (((UnityEngine.Object)shadowPlane.gameObject).name == "shadowPlane(Clone)")
+            object current = enumerator.Current;
+            if (!(current is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            Transform shadowPlane = (Transform)current;
+            if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
             {
             }
         }
         matchTwo.animation.Play("reveal");
         cardFlipUp.Play();
-        yield return (object)new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // The same card was clicked twice. Both fields stay set, so the next click is again
         // handled as a second card.
-        if ((UnityEngine.Object)matchOne == (UnityEngine.Object)matchTwo)
+        if (matchOne == matchTwo)
         {
             yield break;
         }
         matchTwo.animation.Play("reveal");
-        yield return (object)new WaitForSeconds(0.2f);
+        yield return new WaitForSeconds(0.2f);
         // This stays equal to matchTwo, because Main waits on this coroutine and takes no new
         // raycast meanwhile.
-        yield return (object)new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
+        yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
         // Equal GameObject names are the only match rule, so each pair needs a name of its own.
-        if (((UnityEngine.Object)matchOne).name == ((UnityEngine.Object)matchTwo).name)
+        if (matchOne.name == matchTwo.name)
         {
-            yield return (object)new WaitForSeconds(0.2f);
-            UnityEngine.Object.Destroy((UnityEngine.Object)matchOne);
-            UnityEngine.Object.Destroy((UnityEngine.Object)matchTwo);
+            yield return new WaitForSeconds(0.2f);
+            UnityEngine.Object.Destroy(matchOne);
+            UnityEngine.Object.Destroy(matchTwo);
             cardsLeft -= 2;
-            GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)particlePoof, matchOne.transform.position, Quaternion.identity);
-            GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate((UnityEngine.Object)particlePoof, matchTwo.transform.position, Quaternion.identity);
+            GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
+            GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
             matchSound.Play();
             // The puff effects last 0.3 s, while the cards themselves are gone by the end of this
             // frame.
-            UnityEngine.Object.Destroy((UnityEngine.Object)poofOne, 0.3f);
-            UnityEngine.Object.Destroy((UnityEngine.Object)poofTwo, 0.3f);
+            UnityEngine.Object.Destroy(poofOne, 0.3f);
+            UnityEngine.Object.Destroy(poofTwo, 0.3f);
         }
         else
         {
-            yield return (object)new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
             matchOne.animation.Play("hide");
             matchTwo.animation.Play("hide");
             cardFlipDown.Play();
             // Only half the hide clip is waited for, so input resumes before the cards finish
             // turning down.
-            yield return (object)new WaitForSeconds((matchTwo.animation["hide"].length / 2));
+            yield return new WaitForSeconds(matchTwo.animation["hide"].length / 2);
         }
         matchOne = null;
         matchTwo = null;
@@ -128,12 +128,12 @@ public class cardSelectionFlag4 : MonoBehaviour
         winGUI.gameObject.active = true;
         matchSound.pitch = 0.5f;
         matchSound.Play();
-        yield return (object)StartCoroutine(nextLevelFood8());
+        yield return StartCoroutine(nextLevelFood8());
     }
 
     public virtual System.Collections.IEnumerator nextLevelFood8()
     {
-        yield return (object)new WaitForSeconds(2.1f);
+        yield return new WaitForSeconds(2.1f);
         // The next level loads about 2.1 s after the win screen appears.
         UnityEngine.Application.LoadLevel("nextSceneflag8");
     }
@@ -141,9 +141,9 @@ public class cardSelectionFlag4 : MonoBehaviour
     public virtual System.Collections.IEnumerator gameLost()
     {
         loseGUI.gameObject.active = true;
-        yield return (object)new WaitForSeconds((float)3);
+        yield return new WaitForSeconds(3);
         // Removing this component also ends its coroutines, Main included.
-        UnityEngine.Object.Destroy((UnityEngine.Object)this);
+        UnityEngine.Object.Destroy(this);
     }
 
     public virtual void Update()
@@ -157,16 +157,16 @@ public class cardSelectionFlag4 : MonoBehaviour
         while (true)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-            if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, (float)100))
-                if (!((bool)matchOne))
+            if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, 100))
+                if (!matchOne)
                     StartCoroutine(revealCardOne());
                 else
                 {
                     // This is waited on, so no click is taken while the pair is resolved. After a
                     // win, Main stays in gameWon until the scene changes.
-                    yield return (object)StartCoroutine(revealCardTwo());
+                    yield return StartCoroutine(revealCardTwo());
                     if (cardsLeft == 0)
-                        yield return (object)StartCoroutine(gameWon());
+                        yield return StartCoroutine(gameWon());
                 }
             yield return null;
         }

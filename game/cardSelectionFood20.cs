@@ -34,16 +34,16 @@ public class cardSelectionFood20 : MonoBehaviour
 		matchOne = this.hit.transform.gameObject;
 		// Searches every Transform under the card's parent, including the parent itself, for the
 		// spawned shadow plane. If there are several, the last one found is kept.
-		this.findShadowPlane = ((GameObject)((Component)matchOne.transform.parent).gameObject).GetComponentsInChildren(typeof(Transform));
+		this.findShadowPlane = matchOne.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.findShadowPlane);
 		while (enumerator.MoveNext())
 		{
-			object coercedo = enumerator.Current;
-			if (!(coercedo is Transform))
+			object current = enumerator.Current;
+			if (!(current is Transform))
 			{
-				coercedo = Boo.Lang.Runtime.RuntimeServices.Coerce(coercedo, typeof(Transform));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			Transform shadowPlane = (Transform)coercedo;
+			Transform shadowPlane = (Transform)current;
 			if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
 			{
 				thisShadowPlaneOne = shadowPlane.gameObject;
@@ -59,16 +59,16 @@ public class cardSelectionFood20 : MonoBehaviour
 	public virtual IEnumerator revealCardTwo()
 	{
 		matchTwo = this.hit.transform.gameObject;
-		this.findShadowPlane = ((GameObject)((Component)matchTwo.transform.parent).gameObject).GetComponentsInChildren(typeof(Transform));
+		this.findShadowPlane = matchTwo.transform.parent.gameObject.GetComponentsInChildren(typeof(Transform));
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.findShadowPlane);
 		while (enumerator.MoveNext())
 		{
-			object coercedo = enumerator.Current;
-			if (!(coercedo is Transform))
+			object current = enumerator.Current;
+			if (!(current is Transform))
 			{
-				coercedo = Boo.Lang.Runtime.RuntimeServices.Coerce(coercedo, typeof(Transform));
+				current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			Transform shadowPlane = (Transform)coercedo;
+			Transform shadowPlane = (Transform)current;
 			if (shadowPlane.gameObject.name == "shadowPlane(Clone)")
 			{
 			}
