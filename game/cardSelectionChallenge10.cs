@@ -57,7 +57,7 @@ public class cardSelectionChallenge10 : MonoBehaviour {
 
 		matchTwo.animation.Play("reveal");
 		yield return new WaitForSeconds(0.1f);
-		yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length + 0f);
+		yield return new WaitForSeconds(hit.transform.gameObject.animation.clip.length);
 		
 		// Two cards pair when their GameObject names are equal.
 		if(matchOne.name == matchTwo.name) {

@@ -128,10 +128,10 @@ public class cardSelectionFlag4 : MonoBehaviour
         winGUI.gameObject.active = true;
         matchSound.pitch = 0.5f;
         matchSound.Play();
-        yield return StartCoroutine(nextLevelFood8());
+        yield return StartCoroutine(nextLevel());
     }
 
-    public virtual System.Collections.IEnumerator nextLevelFood8()
+    public virtual System.Collections.IEnumerator nextLevel()
     {
         yield return new WaitForSeconds(2.1f);
         // The next level loads about 2.1 s after the win screen appears.

@@ -109,10 +109,10 @@ public class cardSelectionFood4 : MonoBehaviour {
         winGUI.gameObject.active = true;
         matchSound.pitch = 0.5f;
         matchSound.Play();
-        yield return StartCoroutine(nextLevelFood8());
+        yield return StartCoroutine(nextLevel());
     }
 
-    public virtual IEnumerator nextLevelFood8() 
+    public virtual IEnumerator nextLevel() 
     {
         yield return new WaitForSeconds(2.1f);
         Application.LoadLevel("nextScenefood8");

@@ -105,7 +105,7 @@ public class cardSelectionLetter4 : MonoBehaviour
 			yield return new WaitForSeconds(0.2f);
 			UnityEngine.Object.Destroy(matchOne);
 			UnityEngine.Object.Destroy(matchTwo);
-			cardsLeft += -2;
+			cardsLeft -= 2;
 			GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
 			GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
 			matchSound.Play();
@@ -133,11 +133,11 @@ public class cardSelectionLetter4 : MonoBehaviour
 		// The lower pitch sets the win sound apart from a match. The next scene loads 2.1 s later.
 		matchSound.pitch = 0.5f;
 		matchSound.Play();
-		yield return StartCoroutine_Auto(nextLevelFood8());
+		yield return StartCoroutine_Auto(nextLevel());
 	}
 
 
-	public virtual IEnumerator nextLevelFood8()
+	public virtual IEnumerator nextLevel()
 	{
 		yield return new WaitForSeconds(2.1f);
 		Application.LoadLevel("nextSceneLetter8");

@@ -104,10 +104,10 @@ public class cardSelectionVehicle4 : MonoBehaviour {
 		winGUI.gameObject.active = true;
 		matchSound.pitch = 0.5f;
 		matchSound.Play();
-		yield return StartCoroutine(nextLevelFood8());
+		yield return StartCoroutine(nextLevel());
 	}
 	
-	public IEnumerator nextLevelFood8 () {
+	public IEnumerator nextLevel () {
 		// The next scene loads 2.1 seconds after the win screen shows.
 		yield return new WaitForSeconds(2.1f);
 		Application.LoadLevel("nextScenevehicle8");

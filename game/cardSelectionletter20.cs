@@ -105,7 +105,7 @@ public class cardSelectionletter20 : MonoBehaviour
 			yield return new WaitForSeconds(0.2f);
 			UnityEngine.Object.Destroy(matchOne);
 			UnityEngine.Object.Destroy(matchTwo);
-			cardsLeft += -2;
+			cardsLeft -= 2;
 			GameObject poofOne = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchOne.transform.position, Quaternion.identity);
 			GameObject poofTwo = (GameObject)UnityEngine.Object.Instantiate(particlePoof, matchTwo.transform.position, Quaternion.identity);
 			matchSound.Play();
