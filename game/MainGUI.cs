@@ -15,9 +15,8 @@ public class MainGUI : MonoBehaviour
 	int MaxLevel;
 	private LevelData ld;
 	private float guiRatio;
-	private float sWidth;
-	private Vector3 GUIsF;
-	bool bOpenButtomBtn = true;
+	private Vector3 guiScale;
+	bool showLevelButtons = true;
 	public GUIStyle levelStyle01;
 	public GUIStyle levelStyle02;
 	public GUIStyle levelStyle03;
@@ -40,11 +39,10 @@ public class MainGUI : MonoBehaviour
 		m_fScaleWidth = Screen.width / m_fScreenWidth;				// 横方向へのスケールを取得
 		m_fScaleHeight = Screen.height / m_fScreenHeight;					// 縦方向へのスケールを取得
 
-		sWidth  = Screen.width;
 		// The scale depends on width only. A 960-wide screen gives 2, so an 80 button draws at 160
 		// pixels.
-		guiRatio = sWidth/480;
-		GUIsF = new Vector3(guiRatio, guiRatio, 1);
+		guiRatio = Screen.width / m_fScreenWidth;
+		guiScale = new Vector3(guiRatio, guiRatio, 1);
 		
 	}
 	//选择关卡的地方
@@ -59,9 +57,9 @@ public class MainGUI : MonoBehaviour
 	void OnGUI()
 	{
 		// Every Rect below is in 480-wide units, and this matrix scales them by guiRatio.
-		GUI.matrix = Matrix4x4.TRS(new Vector3(GUIsF.x,GUIsF.y), Quaternion.identity, GUIsF);
+		GUI.matrix = Matrix4x4.TRS(new Vector3(guiScale.x,guiScale.y), Quaternion.identity, guiScale);
 		
-		if (bOpenButtomBtn)
+		if (showLevelButtons)
 		{
 			//为了方便管理关卡 写成这啰嗦的判断。之前用一个判断来的，后来发现关卡数多了之后有bug 就改成这种无脑判断、
 			if(GUI.Button(new Rect(50.0f,150.0f,80.0f,80.0f),LevelData.addLevels()[0],levelStyle01)){
