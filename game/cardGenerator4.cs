@@ -58,14 +58,14 @@ public class cardGenerator4 : MonoBehaviour {
   
 
             // instantiate the cards and any shadow planes they may have
-            GameObject cardGenerator = (GameObject)Instantiate ((Object)uniqueCard[i / 2], new Vector3(0, 0, 0), Quaternion.identity);
-            GameObject shadowPlaneGenerator = (GameObject)Instantiate (shadowPlane, new Vector3(0, -0.05f, 0), Quaternion.identity);
+            GameObject card = (GameObject)Instantiate ((Object)uniqueCard[i / 2], new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject cardShadowPlane = (GameObject)Instantiate (shadowPlane, new Vector3(0, -0.05f, 0), Quaternion.identity);
             // Both clones are parented to this, so placing it moves card and shadow together.
             GameObject cardParent = (GameObject)Instantiate (parentObject, new Vector3(0, 0, 0), Quaternion.identity);
 
             // assign parents
-            cardGenerator.transform.parent = cardParent.transform;
-            shadowPlaneGenerator.transform.parent = cardParent.transform;
+            card.transform.parent = cardParent.transform;
+            cardShadowPlane.transform.parent = cardParent.transform;
 
             // assign positions for the parents
             cardParent.transform.position = (Vector3)cardLocations[i];
