@@ -3,7 +3,7 @@ using System.Linq;
 using StandIn;
 using Xunit;
 
-// Job 5, the untimed category levels (cardSelectionFood/Flag/Letter/Vehicle, cardReveal).
+// The untimed category levels (cardSelectionFood/Flag/Letter/Vehicle, cardReveal).
 public class CategoryTests : Play
 {
     public static IEnumerable<object[]> Levels()

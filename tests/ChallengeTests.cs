@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// Job 3, the timed challenge levels, and job 4, their result panel (LevelSelected scripts).
+// The timed challenge levels and their result panel (LevelSelected scripts).
 public class ChallengeTests : Play
 {
     public static IEnumerable<object[]> Levels(int count)

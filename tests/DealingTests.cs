@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// Job 6, card dealing (cardGenerator4/8/12/20/24), and job 7, the ad banner.
+// Card dealing (cardGenerator4/8/12/20/24) and the ad banner.
 public class DealingTests : Play
 {
     public static IEnumerable<object[]> Tables()

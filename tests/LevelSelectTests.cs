@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-// Job 1, the level select (MainGUI), job 8, the messages it takes, and LevelData's rules.
+// The level select (MainGUI), the messages it takes, and LevelData's rules.
 public class LevelSelectTests : Play
 {
     [Fact]
@@ -108,7 +108,7 @@ public class LevelSelectTests : Play
     }
 }
 
-// Job 2, the challenge menu.
+// The challenge menu.
 public class ChallengeMenuTests : Play
 {
     [Fact]
